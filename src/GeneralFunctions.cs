@@ -4,7 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices ;
 
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 
 using System.Data ;
@@ -153,7 +153,7 @@ namespace General
 		public static DateTime GetDOBByAge(DateTime dateOfReference, int age)
 		{
 			DateTime dates = new DateTime(dateOfReference.Year, dateOfReference.Month, dateOfReference.Day) ;
-			dates = dates.AddYears(age) ;
+			dates = dates.AddYears(-age) ;
 			return dates ;
 		}
 
