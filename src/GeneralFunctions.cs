@@ -145,9 +145,9 @@ namespace General
 		/// <returns></returns>
 		public static int GetAge(DateTime dateOfbirth, DateTime dateOfReference)
 		{
-			TimeSpan span = dateOfReference.Subtract(dateOfbirth) ;
-			DateTime myTs = new DateTime(span.Ticks);
-			return myTs.Year - 1 ;
+			int age = dateOfReference.Year - dateOfbirth.Year ;
+			if(dateOfbirth.AddYears(age) > dateOfReference) age-- ;
+			return age ;
 		}
 
 		public static DateTime GetDOBByAge(DateTime dateOfReference, int age)
@@ -311,22 +311,23 @@ namespace General
 		public static void CompressFile(string SourceFile, string TargetFile)
 		{			
 			Crc32 crc = new Crc32();
-			ZipOutputStream zipOut = new ZipOutputStream(File.Create(TargetFile));
-			zipOut.SetLevel(6);
-			FileStream fileStreamIn = File.OpenRead(SourceFile);
-			byte[] buffer = new byte[fileStreamIn.Length];
-			fileStreamIn.Read(buffer, 0, buffer.Length);
-			ZipEntry entry = new ZipEntry(SourceFile);
-			entry.DateTime = DateTime.Now;
-			entry.Size = fileStreamIn.Length;
-			fileStreamIn.Close();
-			crc.Reset();
-			crc.Update(buffer);
-			entry.Crc = crc.Value;
-			zipOut.PutNextEntry(entry);
-			zipOut.Write(buffer, 0, buffer.Length);
-			zipOut.Finish();
-			zipOut.Close();
+			using(ZipOutputStream zipOut = new ZipOutputStream(File.Create(TargetFile)))
+			{
+				zipOut.SetLevel(6);
+				FileStream fileStreamIn = File.OpenRead(SourceFile);
+				byte[] buffer = new byte[fileStreamIn.Length];
+				fileStreamIn.Read(buffer, 0, buffer.Length);
+				ZipEntry entry = new ZipEntry(SourceFile);
+				entry.DateTime = DateTime.Now;
+				entry.Size = fileStreamIn.Length;
+				fileStreamIn.Close();
+				crc.Reset();
+				crc.Update(buffer);
+				entry.Crc = crc.Value;
+				zipOut.PutNextEntry(entry);
+				zipOut.Write(buffer, 0, buffer.Length);
+				zipOut.Finish();
+			}
 		}
 
 
@@ -386,20 +387,20 @@ namespace General
 		/// <returns></returns>
 		public static MemoryStream DecompressFileToStream(string sourceFile)
 		{
-			ZipInputStream zipIn = new ZipInputStream(File.OpenRead(sourceFile));
-
-			ZipEntry theEntry = zipIn.GetNextEntry();
 			MemoryStream mStream = new MemoryStream() ;
-			int size = 2048;
-			byte[] data = new byte[2048];
-			
-			size = zipIn.Read(data, 0, data.Length);
-			while (size > 0) 
+			using(ZipInputStream zipIn = new ZipInputStream(File.OpenRead(sourceFile)))
 			{
-				mStream.Write(data, 0, size);
+				ZipEntry theEntry = zipIn.GetNextEntry();
+				int size = 2048;
+				byte[] data = new byte[2048];
+			
 				size = zipIn.Read(data, 0, data.Length);
+				while (size > 0) 
+				{
+					mStream.Write(data, 0, size);
+					size = zipIn.Read(data, 0, data.Length);
+				}
 			}
-			zipIn.Close();
 			mStream.Position = 0 ;
 
 
@@ -423,38 +424,42 @@ namespace General
 		}
 
 		/// <summary>
-		/// extracts all files from the zip file to the paths stored in the entries
+		/// extracts all files from the zip file to the paths stored in the entries,
+		/// which must stay inside the current folder (else a ZipException is thrown)
 		/// </summary>
 		/// <param name="sourceFile"></param>
 		public static void DecompressFileToFile(string sourceFile)
 		{			
-			ZipInputStream zipIn = new ZipInputStream(File.OpenRead(sourceFile));
-
-			ZipEntry theEntry;
-			while ((theEntry = zipIn.GetNextEntry()) != null) 
+			using(ZipInputStream zipIn = new ZipInputStream(File.OpenRead(sourceFile)))
 			{
-				string directoryName = Path.GetDirectoryName(theEntry.Name);
-				string fileName = Path.GetFileName(theEntry.Name);
-
-				if(directoryName != null && directoryName.Length > 0)
-					Directory.CreateDirectory(directoryName);
-
-				if(fileName != String.Empty) 
+				ZipEntry theEntry;
+				while ((theEntry = zipIn.GetNextEntry()) != null) 
 				{
-					FileStream streamWriter = File.Create(theEntry.Name);
+					string directoryName = Path.GetDirectoryName(theEntry.Name);
+					string fileName = Path.GetFileName(theEntry.Name);
 
-					int size = 2048;
-					byte[] data = new byte[2048];
-					size = zipIn.Read(data, 0, data.Length);
-					while (size > 0) 
+					if(!Path.GetFullPath(theEntry.Name).StartsWith(Path.GetFullPath(".").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+						throw new ZipException("Entry outside the current folder: " + theEntry.Name) ;
+
+					if(directoryName != null && directoryName.Length > 0)
+						Directory.CreateDirectory(directoryName);
+
+					if(fileName != String.Empty) 
 					{
-						streamWriter.Write(data, 0, size);
-						size = zipIn.Read(data, 0, data.Length);
+						using(FileStream streamWriter = File.Create(theEntry.Name))
+						{
+							int size = 2048;
+							byte[] data = new byte[2048];
+							size = zipIn.Read(data, 0, data.Length);
+							while (size > 0) 
+							{
+								streamWriter.Write(data, 0, size);
+								size = zipIn.Read(data, 0, data.Length);
+							}
+						}
 					}
-					streamWriter.Close();
 				}
 			}
-			zipIn.Close();
 		}
 
 		public static void DecompressFileToFile(string sourceFile, string targetfile)
@@ -745,6 +750,7 @@ namespace General
 					}
 				}  
 			}       
+			g.Dispose() ;
 
 			for(int i = 0 ; i < widthArray.Length ; i++)
 			{  

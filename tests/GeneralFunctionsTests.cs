@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using General;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 namespace General.Tests
@@ -58,6 +59,8 @@ namespace General.Tests
 			Assert.Equal(new DateTime(1996, 12, 13), birth) ;
 			Assert.Equal(30, GeneralFunctions.GetAge(birth, reference)) ;
 			Assert.Equal(29, GeneralFunctions.GetAge(birth, reference.AddDays(-1))) ;
+			Assert.Equal(0, GeneralFunctions.GetAge(new DateTime(2019, 3, 1), new DateTime(2020, 2, 29))) ;
+			Assert.Equal(-1, GeneralFunctions.GetAge(reference, reference.AddDays(-1))) ;
 			Assert.True(GeneralFunctions.IsSameday(reference, reference.AddHours(23))) ;
 			Assert.False(GeneralFunctions.IsSameday(reference, reference.AddDays(1))) ;
 		}
@@ -120,6 +123,15 @@ namespace General.Tests
 			Directory.Delete("in", true) ;
 			GeneralFunctions.DecompressFileToFile("file.zip") ;
 			Assert.Equal(text, File.ReadAllText("in/source.txt")) ;
+
+			using(ZipOutputStream zipOut = new ZipOutputStream(File.Create("outside.zip")))
+			{
+				zipOut.PutNextEntry(new ZipEntry("../outside.txt")) ;
+				zipOut.Write(new byte[] { 1 }, 0, 1) ;
+			}
+			Directory.SetCurrentDirectory("in") ;
+			Assert.Throws<ZipException>(() => GeneralFunctions.DecompressFileToFile("../outside.zip")) ;
+			Assert.False(File.Exists("../outside.txt")) ;
 		}
 
 		[Fact]
