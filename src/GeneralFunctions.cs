@@ -430,6 +430,7 @@ namespace General
 		/// <param name="sourceFile"></param>
 		public static void DecompressFileToFile(string sourceFile)
 		{			
+			string folder = Path.GetFullPath(".").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar ;
 			using(ZipInputStream zipIn = new ZipInputStream(File.OpenRead(sourceFile)))
 			{
 				ZipEntry theEntry;
@@ -438,7 +439,7 @@ namespace General
 					string directoryName = Path.GetDirectoryName(theEntry.Name);
 					string fileName = Path.GetFileName(theEntry.Name);
 
-					if(!Path.GetFullPath(theEntry.Name).StartsWith(Path.GetFullPath(".").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+					if(!Path.GetFullPath(theEntry.Name).StartsWith(folder))
 						throw new ZipException("Entry outside the current folder: " + theEntry.Name) ;
 
 					if(directoryName != null && directoryName.Length > 0)
