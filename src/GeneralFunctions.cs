@@ -152,9 +152,9 @@ namespace General
 
 		public static DateTime GetDOBByAge(DateTime dateOfReference, int age)
 		{
-			DateTime dates = new DateTime(dateOfReference.Year, dateOfReference.Month, dateOfReference.Day) ;
-			dates = dates.AddYears(-age) ;
-			return dates ;
+			DateTime date = new DateTime(dateOfReference.Year, dateOfReference.Month, dateOfReference.Day) ;
+			date = date.AddYears(-age) ;
+			return date ;
 		}
 
 		/// <summary>
@@ -729,25 +729,25 @@ namespace General
 		{
 			DataTable dataTable = (DataTable)datagrid.DataSource ;
 	
-			DataGridTableStyle cs = new DataGridTableStyle() ;
-			cs.MappingName = dataTable.TableName ;
+			DataGridTableStyle tableStyle = new DataGridTableStyle() ;
+			tableStyle.MappingName = dataTable.TableName ;
 
 			datagrid.TableStyles.Clear();
-			datagrid.TableStyles.Add(cs);
+			datagrid.TableStyles.Add(tableStyle);
 
 			float[] widthArray = new float[dataTable.Columns.Count] ; //one slot for each column
-			System.Drawing.Graphics g = cs.DataGrid.CreateGraphics();
+			System.Drawing.Graphics g = tableStyle.DataGrid.CreateGraphics();
 
-			System.Drawing.Font f = cs.DataGrid.Font;
+			System.Drawing.Font f = tableStyle.DataGrid.Font;
 
 			foreach(DataRow row in dataTable.Rows)
 			{
 				for(int i = 0 ; i < widthArray.Length ; i++)
 				{
-					float temp = g.MeasureString(row.ItemArray[i].ToString(), f).Width; 
-					if (temp > widthArray[i])
+					float width = g.MeasureString(row.ItemArray[i].ToString(), f).Width; 
+					if (width > widthArray[i])
 					{
-						widthArray[i] = temp;
+						widthArray[i] = width;
 					}
 				}  
 			}       
@@ -755,9 +755,9 @@ namespace General
 
 			for(int i = 0 ; i < widthArray.Length ; i++)
 			{  
-				cs.GridColumnStyles[i].Width = (int)Math.Ceiling(widthArray[i]) + 3;//3 is a margin
+				tableStyle.GridColumnStyles[i].Width = (int)Math.Ceiling(widthArray[i]) + 3;//3 is a margin
 			}
-			return cs ;
+			return tableStyle ;
 		}
 		#endregion // FixDataGridColumnWidths
 
